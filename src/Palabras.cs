@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+
+
+public class Palabras : Dictionary<string, List<string>>
+{
+    public Palabras()
+
+    {
+        
+        
+
+        
+        
+        
+    }
+
+
+
+
+}
