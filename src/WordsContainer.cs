@@ -25,7 +25,7 @@ public partial class WordsContainer : MonoBehaviour
 
     public static Palabras GetTablero9()
     {
-        return null;
+        return tablero9;
     }
 
 
