@@ -722,7 +722,7 @@ public class WordSearch : MonoBehaviour {
                 
             }
 
-            if (FoundAll)
+            if (FoundAll && !next)
             {
                 finishing = true;
             }
