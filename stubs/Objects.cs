@@ -292,11 +292,6 @@ namespace UnityEngine
     {
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
-        public static IEnumerable<GameObject> Objects
-        {
-            get { return GameObject.all; }
-        }
-
         // Start once before the first Update, then Update, for behaviours whose object is active with all its parents.
         public static void Frame(float deltaTime)
         {
