@@ -676,7 +676,7 @@ public class WordSearch : MonoBehaviour {
                 for (int i = 0; i < selectorArray.Count;i++)
                 {
                     Color color = (selectorArray[i] as GameObject).GetComponent<SelectorController>().inicio.GetComponent<Image>().color;
-                    color.a -= finishingTimer/ finishingTImerMax;
+                    color.a -= Time.deltaTime / finishingTImerMax;
                     if (color.a < 0)
                     {
                         color.a = 0;
