@@ -30,10 +30,10 @@ public class WS
         }
         else if (type == 2 || type == 3)
         {
-            for (int j = (int)positionY; j < positionY + lenght; j++)
+            for (int j = positionY; j < positionY + lenght; j++)
             {
                 //The position is occupied
-                if (rawLetterMatrix[(int)positionX][j] != "")
+                if (rawLetterMatrix[positionX][j] != "")
                 {
                     return false;
                 }
@@ -153,9 +153,7 @@ public class WS
 
     public static bool CalculateDiagonal(Vector2 start, Vector2 end)
     {        
-        float xD = -1.0f;
-
-        xD = System.Math.Abs(start.x - end.x) / System.Math.Abs(start.y - end.y);
+        float xD = System.Math.Abs(start.x - end.x) / System.Math.Abs(start.y - end.y);
 
         if (xD == 1.0f)
         {
