@@ -156,7 +156,6 @@ public class WordSearch : MonoBehaviour {
         posicion.y += -550;
         container.GetComponent<RectTransform>().anchoredPosition = posicion;
         startingTimer = 0;
-        startingTimer = 0;
         startingIndex = 0;
         starting = true;
 
@@ -266,7 +265,6 @@ public class WordSearch : MonoBehaviour {
         {
             GD.CheckWords();
             keys9 = new string[PlayerPrefs.GetInt("cantidad9", WordsContainer.tablero9.Keys.Count)];
-            int index = 0;
             for (int i = 0; i < PlayerPrefs.GetInt("cantidad9", WordsContainer.tablero9.Keys.Count); i++)
             {
                 keys9[i] = PlayerPrefs.GetString("key9_" + i, string.Empty);
@@ -276,7 +274,6 @@ public class WordSearch : MonoBehaviour {
         {
             GD.CheckWords();
             keys9 = new string[PlayerPrefs.GetInt("cantidad9", WordsContainer.tablero9.Keys.Count)];
-            int index = 0;
             for (int i = 0; i < PlayerPrefs.GetInt("cantidad9", WordsContainer.tablero9.Keys.Count); i++)
             {
                 keys9[i] = PlayerPrefs.GetString("key9_" + i, string.Empty);
@@ -286,7 +283,6 @@ public class WordSearch : MonoBehaviour {
         {
             GD.CheckWords();
             keys12 = new string[PlayerPrefs.GetInt("cantidad12", WordsContainer.tablero12.Keys.Count)];
-            int index = 0;
             for (int i = 0; i < PlayerPrefs.GetInt("cantidad12", WordsContainer.tablero12.Keys.Count); i++)
             {
                 keys12[i] = PlayerPrefs.GetString("key12_" + i, string.Empty);
@@ -297,7 +293,6 @@ public class WordSearch : MonoBehaviour {
 
             GD.CheckWords();
             keys12 = new string[PlayerPrefs.GetInt("cantidad12", WordsContainer.tablero12.Keys.Count)];
-            int index = 0;
             for (int i = 0; i < PlayerPrefs.GetInt("cantidad12", WordsContainer.tablero12.Keys.Count); i++)
             {
                 keys12[i] = PlayerPrefs.GetString("key12_" + i, string.Empty);
@@ -818,7 +813,6 @@ public class WordSearch : MonoBehaviour {
             }
 
             bool corresponde = false;
-            int indexCurrent = 0;
             
             for (int i = 0; i < wordMatrix.Length; i++)
             {
@@ -847,7 +841,6 @@ public class WordSearch : MonoBehaviour {
                 if (correcto)
                 {
                     corresponde = true;
-                    indexCurrent = i;
                     wordMatrix[i].GetComponent<WordScript>().encontrado = true;
                     Color color = currentSelector.GetComponent<SelectorController>().inicio.GetComponent<Image>().color;
                     color.a = 1f;
