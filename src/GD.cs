@@ -12,8 +12,8 @@ public class GD
     public static void CheckWords()
     {
          WordsContainer.LoadWords();
-        int refiner = PlayerPrefs.GetInt("cantidad9", 0);
-        if (refiner == 0)
+        int cantidad = PlayerPrefs.GetInt("cantidad9", 0);
+        if (cantidad == 0)
         {
             PlayerPrefs.SetInt("cantidad9", WordsContainer.tablero9.Keys.Count);
             int counter = 0;
@@ -25,8 +25,8 @@ public class GD
 
         }
 
-        refiner = PlayerPrefs.GetInt("cantidad12", 0);
-        if (refiner == 0)
+        cantidad = PlayerPrefs.GetInt("cantidad12", 0);
+        if (cantidad == 0)
         {
 
             PlayerPrefs.SetInt("cantidad12", WordsContainer.tablero12.Keys.Count);

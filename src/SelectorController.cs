@@ -11,10 +11,10 @@ public class SelectorController : MonoBehaviour
     public float scale9x9diagonal;
     void Start()
     {
-        Color cuarto = new Color(Random.Range(0.001f, 0.999f), Random.Range(0.001f, 0.999f), Random.Range(0.001f, 0.999f), 0.5f);
-        inicio.GetComponent<Image>().color = cuarto;
-        fin.GetComponent<Image>().color = cuarto;
-        centro.GetComponent<Image>().color = cuarto;
+        Color color = new Color(Random.Range(0.001f, 0.999f), Random.Range(0.001f, 0.999f), Random.Range(0.001f, 0.999f), 0.5f);
+        inicio.GetComponent<Image>().color = color;
+        fin.GetComponent<Image>().color = color;
+        centro.GetComponent<Image>().color = color;
     }
 
     // Update is called once per frame
